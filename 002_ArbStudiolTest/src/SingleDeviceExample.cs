@@ -1969,35 +1969,35 @@ namespace ArbStudiolTest
             // branch sets the slot; Arbitrary maps to Functionality.Arbitrary, FSK to DDSFSK, PSK
             // to DDSPSK.
             if (radioButtonCH1Arb.Checked)
-                func[0] = Functionality.Arbitrary;
+                func[0] = Functionality.ARB;
             else if (radioButtonCH1FSK.Checked)
-                func[0] = Functionality.DDSFSK;
+                func[0] = Functionality.FSK;
             else if (radioButtonCH1PSK.Checked)
-                func[0] = Functionality.DDSPSK;
+                func[0] = Functionality.PSK;
             if (radioButtonCH2Arb.Checked)
-                func[1] = Functionality.Arbitrary;
+                func[1] = Functionality.ARB;
             else if (radioButtonCH2FSK.Checked)
-                func[1] = Functionality.DDSFSK;
+                func[1] = Functionality.FSK;
             else if (radioButtonCH2PSK.Checked)
-                func[1] = Functionality.DDSPSK;
+                func[1] = Functionality.PSK;
             // Guarded so slot 2 is written only when the array has four slots.
             if (panelCH3.Enabled)
             {
                 if (radioButtonCH3Arb.Checked)
-                    func[2] = Functionality.Arbitrary;
+                    func[2] = Functionality.ARB;
                 else if (radioButtonCH3FSK.Checked)
-                    func[2] = Functionality.DDSFSK;
+                    func[2] = Functionality.FSK;
                 else if (radioButtonCH3PSK.Checked)
-                    func[2] = Functionality.DDSPSK;
+                    func[2] = Functionality.PSK;
             }
             if (panelCH4.Enabled)
             {
                 if (radioButtonCH4Arb.Checked)
-                    func[3] = Functionality.Arbitrary;
+                    func[3] = Functionality.ARB;
                 else if (radioButtonCH4FSK.Checked)
-                    func[3] = Functionality.DDSFSK;
+                    func[3] = Functionality.FSK;
                 else if (radioButtonCH4PSK.Checked)
-                    func[3] = Functionality.DDSPSK;
+                    func[3] = Functionality.PSK;
             }
             // Run-mode lists are rebuilt from the same radios before Initialize, so the Common
             // Parameters tab offers Stepped only on channels set to Arbitrary.
@@ -2061,19 +2061,19 @@ namespace ArbStudiolTest
             if (checkBoxChan1.Checked)
             {
                 objCh = device.GetChannel(0);
-                if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+                if (objCh.ChannelFunctionality == Functionality.ARB)
                 {
                     // A false return stops the whole upload, so later channels are skipped and the
                     // run buttons stay disabled.
                     if (!UploadArbitraryChannelData(0))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSFSK)
+                else if (objCh.ChannelFunctionality == Functionality.FSK)
                 {
                     if (!UploadDDSFSKChannelData(0))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSPSK)
+                else if (objCh.ChannelFunctionality == Functionality.PSK)
                 {
                     if (!UploadDDSPSKChannelData(0))
                         return;
@@ -2084,17 +2084,17 @@ namespace ArbStudiolTest
             if (checkBoxChan2.Checked)
             {
                 objCh = device.GetChannel(1);
-                if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+                if (objCh.ChannelFunctionality == Functionality.ARB)
                 {
                     if (!UploadArbitraryChannelData(1))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSFSK)
+                else if (objCh.ChannelFunctionality == Functionality.FSK)
                 {
                     if (!UploadDDSFSKChannelData(1))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSPSK)
+                else if (objCh.ChannelFunctionality == Functionality.PSK)
                 {
                     if (!UploadDDSPSKChannelData(1))
                         return;
@@ -2106,17 +2106,17 @@ namespace ArbStudiolTest
             if ((checkBoxChan3.Enabled)&&(checkBoxChan3.Checked))
             {
                 objCh = device.GetChannel(2);
-                if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+                if (objCh.ChannelFunctionality == Functionality.ARB)
                 {
                     if (!UploadArbitraryChannelData(2))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSFSK)
+                else if (objCh.ChannelFunctionality == Functionality.FSK)
                 {
                     if (!UploadDDSFSKChannelData(2))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSPSK)
+                else if (objCh.ChannelFunctionality == Functionality.PSK)
                 {
                     if (!UploadDDSPSKChannelData(2))
                         return;
@@ -2127,17 +2127,17 @@ namespace ArbStudiolTest
             if ((checkBoxChan4.Enabled) && (checkBoxChan4.Checked))
             {
                 objCh = device.GetChannel(3);
-                if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+                if (objCh.ChannelFunctionality == Functionality.ARB)
                 {
                     if (!UploadArbitraryChannelData(3))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSFSK)
+                else if (objCh.ChannelFunctionality == Functionality.FSK)
                 {
                     if (!UploadDDSFSKChannelData(3))
                         return;
                 }
-                else if (objCh.ChannelFunctionality == Functionality.DDSPSK)
+                else if (objCh.ChannelFunctionality == Functionality.PSK)
                 {
                     if (!UploadDDSPSKChannelData(3))
                         return;
@@ -2172,7 +2172,7 @@ namespace ArbStudiolTest
                 channels.Add(2);
             // Channels 3 and 4 are added only for AWG4000NDAS. With Channel 1 and Channel 3
             // checked on that model the list is {1, 3}; on any other model it is {1}.
-            if (device.AWGModelType == InstrumentType.AWG4000NDAS)
+            if (device.AWGModelType == InstrumentType.AWG4000)
             {
                 if (checkBoxChan3.Checked)
                     channels.Add(3);
@@ -2247,7 +2247,7 @@ namespace ArbStudiolTest
                     // AWG4000DAS turns off all channel 3/4 and right-pair controls; every other
                     // model turns them on, which also changes the Functionality array size at
                     // initialization.
-                    if (device.AWGModelType == InstrumentType.AWG4000DAS)
+                    if (device.AWGModelType == InstrumentType.AWG2000)
                     {
                         EnableDisableParameters(false);
                     }
@@ -2328,7 +2328,7 @@ namespace ArbStudiolTest
             genSeqStruct[1].Repetitions = 1;
             // The sequence is sent with TransferMode.Single and the flag true; a nonzero
             // ErrorSource returns false.
-            result = objCh.LoadGenerationSequence(genSeqStruct, TransferMode.Single, true);
+            result = objCh.LoadGenerationSequence(genSeqStruct, TransferMode.NonReEntrant, true);
             UpdateErrorMessage(result);
             if (result.ErrorSource != 0)
                 return false;
@@ -2382,7 +2382,7 @@ namespace ArbStudiolTest
             fmStruct[0].Repetitions = 125;
             fmStruct[1].FrequencyValue = 500e3;
             fmStruct[1].Repetitions = 125;
-            result = objCh.LoadFSKModulationLaw(fmStruct, TransferMode.Single, true);
+            result = objCh.LoadFSKModulationLaw(fmStruct, TransferMode.NonReEntrant, true);
             UpdateErrorMessage(result);
             // Flat profile: lower and upper amplitudes 1, FrequencyInf 0, BandWidth 0, and 256
             // samples all set to 1.
@@ -2442,7 +2442,7 @@ namespace ArbStudiolTest
             pmStruct[0].Repetitions = 125;
             pmStruct[1].PhaseValue = 90;
             pmStruct[1].Repetitions = 1;
-            result = objCh.LoadPSKModulationLaw(pmStruct, TransferMode.Single, true);
+            result = objCh.LoadPSKModulationLaw(pmStruct, TransferMode.NonReEntrant, true);
             UpdateErrorMessage(result);
             // Base frequency 1e6 passed as a float literal; its result is logged like the rest.
             result=objCh.SetCarrierBaseFrequency(1e6f);
@@ -2592,18 +2592,18 @@ namespace ArbStudiolTest
             // from a value that is at least 1.
             objCh = device.GetChannel(0);
             objCh.SampligRatePrescaler = (ulong)textBoxPrescalerCH1.Value;
-            // Maps the impedance index to an OutputImpedance value: 0 gives Impedance_50ohm, 1
-            // Impedance_HighZ, 2 Impedance_LowZ.
+            // Maps the impedance index to an OutputImpedance value: 0 gives Ohm50, 1
+            // LowImpedance, 2 HighImpedance.
             if (comboBoxImpedanceCH1.SelectedIndex == 0)
-                result=objCh.SetOutputImpedance(OutputImpedance.Impedance_50ohm);
+                result=objCh.SetOutputImpedance(OutputImpedance.Ohm50);
             else if (comboBoxImpedanceCH1.SelectedIndex == 1)
-                result=objCh.SetOutputImpedance(OutputImpedance.Impedance_HighZ);
+                result=objCh.SetOutputImpedance(OutputImpedance.LowImpedance);
             else if (comboBoxImpedanceCH1.SelectedIndex == 2)
-                result=objCh.SetOutputImpedance(OutputImpedance.Impedance_LowZ);
+                result=objCh.SetOutputImpedance(OutputImpedance.HighImpedance);
             UpdateErrorMessage(result);
             // The channel's functionality, fixed at Initialize, picks which cast and which index
             // table apply.
-            if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+            if (objCh.ChannelFunctionality == Functionality.ARB)
             {
                 objArb = (ARBChannel) objCh;
                 // Arbitrary table: index 0 Single, 1 Continuous, 2 Stepped, 3 Burst, matching the
@@ -2626,11 +2626,11 @@ namespace ArbStudiolTest
                 // DDS table: index 0 Single, 1 Continuous, 2 Burst, matching the three items added
                 // for FSK and PSK.
                 if (cbSequenceRunModeCH1.SelectedIndex == 0)
-                    objDDS.SetTriggerMode(TriggerMode.Single);
+                    result = objDDS.SetTriggerMode(TriggerMode.Single);
                 else if (cbSequenceRunModeCH1.SelectedIndex == 1)
-                    objDDS.SetTriggerMode(TriggerMode.Continuous);
+                    result = objDDS.SetTriggerMode(TriggerMode.Continuous);
                 else if (cbSequenceRunModeCH1.SelectedIndex == 2)
-                    objDDS.SetTriggerMode(TriggerMode.Burst);
+                    result = objDDS.SetTriggerMode(TriggerMode.Burst);
                 UpdateErrorMessage(result);
             }
         }
@@ -2660,15 +2660,15 @@ namespace ArbStudiolTest
             // Exactly one interpolation radio is checked in the panel, since Load selects 4X, so
             // one call runs.
             if (radioButtonPairLeftInt1X.Checked)
-                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_1X);
+                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Frequency1X);
             else if (radioButtonPairLeftInt2X.Checked)
-                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_2X);
+                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Frequency2X);
             else if (radioButtonPairLeftInt4X.Checked)
-                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_4X);
+                result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Frequency4X);
             UpdateErrorMessage(result);
             // The right pair is configured only on AWG4000NDAS; invalid right text returns after
             // the left interpolation has already been sent.
-            if (device.AWGModelType == InstrumentType.AWG4000NDAS)
+            if (device.AWGModelType == InstrumentType.AWG4000)
             {
                 if (!decimal.TryParse(textBoxPairRightFreq.Text, out right))
                 {
@@ -2676,11 +2676,11 @@ namespace ArbStudiolTest
                     return;
                 }
                 if (radioButtonPairRightInt1X.Checked)
-                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_1X);
+                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Frequency1X);
                 else if (radioButtonPairRightInt2X.Checked)
-                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_2X);
+                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Frequency2X);
                 else if (radioButtonPairRightInt4X.Checked)
-                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Interpolation_4X);
+                    result = device.PairRight.SetFrequencyInterpolation(FrequencyInterpolation.Frequency4X);
                 UpdateErrorMessage(result);
             }
 
@@ -2710,13 +2710,13 @@ namespace ArbStudiolTest
             objCh = device.GetChannel(1);
             objCh.SampligRatePrescaler = (ulong)textBoxPrescalerCH2.Value;
             if (comboBoxImpedanceCH2.SelectedIndex == 0)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_50ohm);
+                result = objCh.SetOutputImpedance(OutputImpedance.Ohm50);
             else if (comboBoxImpedanceCH2.SelectedIndex == 1)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_HighZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.LowImpedance);
             else if (comboBoxImpedanceCH2.SelectedIndex == 2)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_LowZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.HighImpedance);
             UpdateErrorMessage(result);
-            if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+            if (objCh.ChannelFunctionality == Functionality.ARB)
             {
                 objArb = (ARBChannel)objCh;
                 // The Arbitrary path sets the prescaler a second time, on the cast reference,
@@ -2738,11 +2738,11 @@ namespace ArbStudiolTest
                 objDDS = (DDSChannel)objCh;
                 objDDS.SampligRatePrescaler = (ulong)textBoxPrescalerCH2.Value;
                 if (cbSequenceRunModeCH2.SelectedIndex == 0)
-                    objDDS.SetTriggerMode(TriggerMode.Single);
+                    result = objDDS.SetTriggerMode(TriggerMode.Single);
                 else if (cbSequenceRunModeCH2.SelectedIndex == 1)
-                    objDDS.SetTriggerMode(TriggerMode.Continuous);
+                    result = objDDS.SetTriggerMode(TriggerMode.Continuous);
                 else if (cbSequenceRunModeCH2.SelectedIndex == 2)
-                    objDDS.SetTriggerMode(TriggerMode.Burst);
+                    result = objDDS.SetTriggerMode(TriggerMode.Burst);
                 UpdateErrorMessage(result);
             }
         }
@@ -2767,13 +2767,13 @@ namespace ArbStudiolTest
             objCh = device.GetChannel(2);
             objCh.SampligRatePrescaler = (ulong)textBoxPrescalerCH3.Value;
             if (comboBoxImpedanceCH3.SelectedIndex == 0)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_50ohm);
+                result = objCh.SetOutputImpedance(OutputImpedance.Ohm50);
             else if (comboBoxImpedanceCH3.SelectedIndex == 1)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_HighZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.LowImpedance);
             else if (comboBoxImpedanceCH3.SelectedIndex == 2)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_LowZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.HighImpedance);
             UpdateErrorMessage(result);
-            if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+            if (objCh.ChannelFunctionality == Functionality.ARB)
             {
                 objArb = (ARBChannel)objCh;
                 objArb.SampligRatePrescaler = (ulong)textBoxPrescalerCH3.Value;
@@ -2793,11 +2793,11 @@ namespace ArbStudiolTest
                 objDDS = (DDSChannel)objCh;
                 objDDS.SampligRatePrescaler = (ulong)textBoxPrescalerCH3.Value;
                 if (cbSequenceRunModeCH3.SelectedIndex == 0)
-                    objDDS.SetTriggerMode(TriggerMode.Single);
+                    result = objDDS.SetTriggerMode(TriggerMode.Single);
                 else if (cbSequenceRunModeCH3.SelectedIndex == 1)
-                    objDDS.SetTriggerMode(TriggerMode.Continuous);
+                    result = objDDS.SetTriggerMode(TriggerMode.Continuous);
                 else if (cbSequenceRunModeCH3.SelectedIndex == 2)
-                    objDDS.SetTriggerMode(TriggerMode.Burst);
+                    result = objDDS.SetTriggerMode(TriggerMode.Burst);
                 UpdateErrorMessage(result);
             }
         }
@@ -2821,13 +2821,13 @@ namespace ArbStudiolTest
             objCh = device.GetChannel(3);
             objCh.SampligRatePrescaler = (ulong)textBoxPrescalerCH4.Value;
             if (comboBoxImpedanceCH4.SelectedIndex == 0)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_50ohm);
+                result = objCh.SetOutputImpedance(OutputImpedance.Ohm50);
             else if (comboBoxImpedanceCH4.SelectedIndex == 1)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_HighZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.LowImpedance);
             else if (comboBoxImpedanceCH4.SelectedIndex == 2)
-                result = objCh.SetOutputImpedance(OutputImpedance.Impedance_LowZ);
+                result = objCh.SetOutputImpedance(OutputImpedance.HighImpedance);
             UpdateErrorMessage(result);
-            if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+            if (objCh.ChannelFunctionality == Functionality.ARB)
             {
                 objArb = (ARBChannel)objCh;
                 objArb.SampligRatePrescaler = (ulong)textBoxPrescalerCH4.Value;
@@ -2847,11 +2847,11 @@ namespace ArbStudiolTest
                 objDDS = (DDSChannel)objCh;
                 objDDS.SampligRatePrescaler = (ulong)textBoxPrescalerCH4.Value;
                 if (cbSequenceRunModeCH4.SelectedIndex == 0)
-                    objDDS.SetTriggerMode(TriggerMode.Single);
+                    result = objDDS.SetTriggerMode(TriggerMode.Single);
                 else if (cbSequenceRunModeCH4.SelectedIndex == 1)
-                    objDDS.SetTriggerMode(TriggerMode.Continuous);
+                    result = objDDS.SetTriggerMode(TriggerMode.Continuous);
                 else if (cbSequenceRunModeCH4.SelectedIndex == 2)
-                    objDDS.SetTriggerMode(TriggerMode.Burst);
+                    result = objDDS.SetTriggerMode(TriggerMode.Burst);
                 UpdateErrorMessage(result);
             }
         }
@@ -2875,7 +2875,7 @@ namespace ArbStudiolTest
                 channels.Add(1);
             if (checkBoxChan2.Checked)
                 channels.Add(2);
-            if (device.AWGModelType == InstrumentType.AWG4000NDAS)
+            if (device.AWGModelType == InstrumentType.AWG4000)
             {
                 if (checkBoxChan3.Checked)
                     channels.Add(3);
@@ -2906,7 +2906,7 @@ namespace ArbStudiolTest
                 channels.Add(1);
             if (checkBoxChan2.Checked)
                 channels.Add(2);
-            if (device.AWGModelType == InstrumentType.AWG4000NDAS)
+            if (device.AWGModelType == InstrumentType.AWG4000)
             {
                 if (checkBoxChan3.Checked)
                     channels.Add(3);
@@ -2974,34 +2974,35 @@ namespace ArbStudiolTest
                         // untouched groups fall to the else branches: rear connector, Stop and
                         // falling edge.
                         if (rbTriggerInCH1FP.Checked)
-                            source = TriggerSource.ExternalFrontPanel;
+                            source = TriggerSource.FPTriggerIN;
                         else
-                            source = TriggerSource.ExternalRearConnector;
+                            source = TriggerSource.DCTriggerIN;
                         if (rbTriggerInCH1ActionStart.Checked)
-                            action = TriggerAction.Start;
+                            action = TriggerAction.TriggerStart;
                         else
-                            action = TriggerAction.Stop;
+                            action = TriggerAction.TriggerStop;
                         if (rbTriggerInCH1RisingEdge.Checked)
-                            edge = SensitivityEdge.SensibilityRisingEdge;
+                            edge = SensitivityEdge.RisingEdge;
                         else
-                            edge = SensitivityEdge.SensibilityFallingEdge;
+                            edge = SensitivityEdge.FallingEdge;
                         result = objCh.SetExternalTrigger(source, edge, action);
                         UpdateErrorMessage(result);
                     }
                     // Each checked event box adds one TriggerSource to the list sent to
                     // SetTriggerOut.
+                    outputs.Clear();
                     if (cbTriggerOutCH1Start.Checked)
                         outputs.Add(TriggerSource.Start);
                     if (cbTriggerOutCH1Stop.Checked)
                         outputs.Add(TriggerSource.Stop);
                     if (cbTriggerOutCH1Marker.Checked)
-                        outputs.Add(TriggerSource.Marker);
+                        outputs.Add(TriggerSource.Event_Marker);
                     // Positive polarity maps to the rising edge; anything else, including neither
                     // radio checked, maps to falling.
                     if (rbTriggerOutCH1RisingEdge.Checked)
-                        edge = SensitivityEdge.SensibilityRisingEdge;
+                        edge = SensitivityEdge.RisingEdge;
                     else
-                        edge = SensitivityEdge.SensibilityFallingEdge;
+                        edge = SensitivityEdge.FallingEdge;
                     result = objCh.SetTriggerOut(outputs.ToArray(), edge);
                     UpdateErrorMessage(result);
                 }
@@ -3009,7 +3010,7 @@ namespace ArbStudiolTest
             
                 // Runs once after the loop, whatever channels were checked, with Operation_1And3
                 // for all three arguments.
-                result = device.SetupBNCTriggerOut(ChannelOutLogicOperation.Operation_1And3, ChannelOutLogicOperation.Operation_1And3, ChannelOutLogicOperation.Operation_1And3);
+                result = device.SetupBNCTriggerOut(ChannelOutLogicOperation.OperationAND, ChannelOutLogicOperation.OperationAND, ChannelOutLogicOperation.OperationAND);
                 UpdateErrorMessage(result);
         
         }
@@ -3113,7 +3114,7 @@ namespace ArbStudiolTest
                     // Amplitude modulation is offered only on Arbitrary channels; for others the
                     // warning uses the one-based number i+1, so zero-based channel 2 is reported
                     // as "Channel 3".
-                    if (objCh.ChannelFunctionality == Functionality.Arbitrary)
+                    if (objCh.ChannelFunctionality == Functionality.ARB)
                     {
                         objArb = (ARBChannel)objCh;
                         if (rbASKEnabled.Checked)
@@ -3129,7 +3130,7 @@ namespace ArbStudiolTest
                             alStruct[2].Repetitions = 125;
                             // The law is loaded with TransferMode.Single and the flag false, then
                             // enabled on the channel.
-                            result=objArb.LoadAmplitudeModulationLaw(alStruct, TransferMode.Single, false);
+                            result=objArb.LoadAmplitudeModulationLaw(alStruct, TransferMode.NonReEntrant, false);
                              UpdateErrorMessage(result);
                             
                             result = objArb.EnableDisableModulationLaw(true);
@@ -3137,9 +3138,9 @@ namespace ArbStudiolTest
                             // Run-mode index 0 ("Single") selects ExternalTrigger; "Continuous"
                             // selects ContinuousRun.
                             if (cbASKRunMode.SelectedIndex == 0)
-                                result = objArb.SetModulationTriggerMode(ModulationTriggerMode.ExternalTrigger);
+                                result = objArb.SetModulationTriggerMode(ModulationTriggerMode.Single);
                             else
-                                result = objArb.SetModulationTriggerMode(ModulationTriggerMode.ContinuousRun);
+                                result = objArb.SetModulationTriggerMode(ModulationTriggerMode.Continuous);
                             UpdateErrorMessage(result);
                         }
                         else
