@@ -6,7 +6,8 @@
  * Instruments are chosen by environment variables:
  *   ATAWGSRS_DEVICES = MODEL:SERIAL[,MODEL:SERIAL...]  MODEL AWG4000 or AWG2000,
  *                      SERIAL 8 decimal digits; unset = AWG4000:10000001,
- *                      empty = no instrument; malformed entries ignored; max 8.
+ *                      empty or no valid entry (e.g. "none") = no instrument;
+ *                      malformed entries ignored; max 8.
  *   ATAWGSRS_PLL   = unlocked   Si5356 register 0xDA reads 0x10 (default 0x00)
  *   ATAWGSRS_CABLE = 0          no shared ATXSS bus byte (default 1 = shared)
  *   ATAWGSRS_PODS  = AB|A|B|""  digital pods attached (default AB)
@@ -52,6 +53,7 @@ typedef struct {
     uint16_t nv_ptr;
     uint8_t si[256], si_ptr;           /* Si5356 register file */
     buf_t fpga[4][16];                 /* per FPGA and register: bytes written */
+    uint8_t stopped[4];                /* sequencer stopped by a stop command */
     ureg_t *regs;                      /* USB-controller registers by Index */
     size_t rd_off;                     /* bulk-read cursor */
 } awg_t;
@@ -262,7 +264,13 @@ static int fpga_write(awg_t *d, uint16_t idx, const uint8_t *p, size_t n)
     int reg = idx >> 8, sel = ~(idx >> 4) & 0xF, f, rc = 0;
     for (f = 0; f < 4; f++) {
         buf_t *r = d->fpga[f];
-        if (!(sel >> f & 1) || reg == 0) continue;  /* register 0 is a command: not kept */
+        if (!(sel >> f & 1)) continue;
+        if (reg == 0 || reg == 8) {        /* register 0 is a command: not kept */
+            /* start 0x00 / force trigger 0x02 run the sequencer, stop 0x01 / force stop 0x04 stop it */
+            d->stopped[f] = reg == 0 && n && (p[0] == 0x01 || p[0] == 0x04);
+            if (reg == 0) continue;
+        }
+        if (reg == 15 && n && p[0] == 0x01) d->stopped[f] = 1;   /* software reset stops the sequencer */
         if (buf_set(&r[reg], p, n)) rc = E_MEM;
         if (reg == 3 && n) {               /* clear: restart the memory buffers */
             if (p[0] & 1) r[4].len = 0;    /* waveform / carrier samples */
@@ -284,8 +292,8 @@ static void fpga_read(awg_t *d, uint16_t idx, uint8_t *out, size_t n)
     r = d->fpga[f];
     if (reg)
         buf_read(&r[reg], 0, out, n);
-    else    /* status: busy (run/stop bit 0) | PLL locked | loaded configuration */
-        out[0] = (buf_last(&r[8]) & 1) | 0x02 | (buf_last(&r[10]) & 0x1C);
+    else    /* status: busy (running, not stopped) | PLL locked | loaded configuration */
+        out[0] = (buf_last(&r[8]) & 1 & !d->stopped[f]) | 0x02 | (buf_last(&r[10]) & 0x1C);
 }
 
 /* ---- USB-controller registers: Index >= 0x1000 ---- */
