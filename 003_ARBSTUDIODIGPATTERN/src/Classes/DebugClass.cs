@@ -8,7 +8,7 @@ using System.Windows.Forms ;
 namespace ARBSTUDIO_DIG_PATTERN.Classes {
     public class DebugClass {
         TriggerConditionType[] triggerConditionArray = new TriggerConditionType[19];
-        Setup_TriggerCondType triggerCond = Setup_TriggerCondType.Edge_OR_Level ;
+        Setup_TriggerCondType triggerCond = Setup_TriggerCondType.EdgeORLevel ;
         Setup_LevelCondType levelCond = Setup_LevelCondType.TriggerWhenChanged ;
         ActionType action = ActionType.None ;
         bool condA_B = false;
@@ -136,16 +136,16 @@ namespace ARBSTUDIO_DIG_PATTERN.Classes {
                     triggerConditionArray[index] = TriggerConditionType.DC ;
                     break ;
                 case "High Level":
-                    triggerConditionArray[index] = TriggerConditionType.High_Level ;
+                    triggerConditionArray[index] = TriggerConditionType.HighLevel ;
                     break ;
                 case "Low Level":
-                    triggerConditionArray[index] = TriggerConditionType.Low_Level ;
+                    triggerConditionArray[index] = TriggerConditionType.LowLevel ;
                     break;
                 case "Rising Edge":
-                    triggerConditionArray[index] = TriggerConditionType.Rising_Edge ;
+                    triggerConditionArray[index] = TriggerConditionType.RisingEdge ;
                     break ;
                 case "Falling Edge":
-                    triggerConditionArray[index] = TriggerConditionType.Falling_Edge ;
+                    triggerConditionArray[index] = TriggerConditionType.FallingEdge ;
                     break ;
                 case "All Edge":
                     triggerConditionArray[index] = TriggerConditionType.AllEdge ;
@@ -157,16 +157,16 @@ namespace ARBSTUDIO_DIG_PATTERN.Classes {
         public void StringToEnumTrigCondType(string ComboBoxString) {
             switch (ComboBoxString) {
                 case "Edge OR Level":
-                    triggerCond = Setup_TriggerCondType.Edge_OR_Level ;
+                    triggerCond = Setup_TriggerCondType.EdgeORLevel ;
                     break ;
                 case "Edge AND Level":
-                    triggerCond = Setup_TriggerCondType.Edge_AND_Level ;
+                    triggerCond = Setup_TriggerCondType.EdgeANDLevel ;
                     break ;
                 case "Edge Before Level":
-                    triggerCond = Setup_TriggerCondType.Edge_Before_Level ;
+                    triggerCond = Setup_TriggerCondType.EdgeBeforeLevel ;
                     break;
                 case "Edge After Level":
-                    triggerCond = Setup_TriggerCondType.Edge_After_Level ;
+                    triggerCond = Setup_TriggerCondType.EdgeAfterLevel ;
                     break ;
                 case "Always":
                     triggerCond = Setup_TriggerCondType.Always ;
@@ -185,7 +185,7 @@ namespace ARBSTUDIO_DIG_PATTERN.Classes {
                 case "Trigger When Not Equal":
                     levelCond = Setup_LevelCondType.TriggerWhenNotEqual ;
                     break ;
-                case "TriggerWhenChanged":
+                case "Trigger When Changed":
                     levelCond = Setup_LevelCondType.TriggerWhenChanged ;
                     break;
             }
@@ -313,7 +313,7 @@ namespace ARBSTUDIO_DIG_PATTERN.Classes {
                     clockStrobe = ClockStrobeOpType.XOR ;
                     break ;
                 case "FORCE_0":
-                    clockStrobe = ClockStrobeOpType.ForceZero ;
+                    clockStrobe = ClockStrobeOpType.FORCE_0 ;
                     break ; 
                 case "NOT":
                     clockStrobe = ClockStrobeOpType.NOT ;
@@ -328,40 +328,40 @@ namespace ARBSTUDIO_DIG_PATTERN.Classes {
                     clockStrobe = ClockStrobeOpType.XNOR ;
                     break ;
                 case "FORCE_1":
-                    clockStrobe = ClockStrobeOpType.ForceOne ;
+                    clockStrobe = ClockStrobeOpType.FORCE_1 ;
                     break ;
             }
         }
 
         public SequencerOpcodeType StringToSeqOp(string ComboBoxString) {
-            SequencerOpcodeType seq = SequencerOpcodeType.NOP ;
+            SequencerOpcodeType seq = SequencerOpcodeType.SEQ_NOP ;
             switch (ComboBoxString) {
                 case "NOP":
-                    seq = SequencerOpcodeType.NOP ;
+                    seq = SequencerOpcodeType.SEQ_NOP ;
                     break ;
                 case "NOP RESET":
-                    seq = SequencerOpcodeType.NOP_RESET ;
+                    seq = SequencerOpcodeType.SEQ_NOP_RESET ;
                     break  ;
                 case "REPEAT VECTORS":
-                    seq = SequencerOpcodeType.REPEAT_VECTORS ;
+                    seq = SequencerOpcodeType.SEQ_REPEAT_VECTORS ;
                     break ;
                 case "SYNC REPEAT VECTORS":
-                    seq = SequencerOpcodeType.SYNC_REPEAT_VECTORS ;
+                    seq = SequencerOpcodeType.SEQ_SYNC_REPEAT_VECTORS ;
                     break;
                 case "WAIT EVENT":
-                    seq = SequencerOpcodeType.WAIT_EVENT ;
+                    seq = SequencerOpcodeType.SEQ_WAIT_EVENT ;
                     break;
                 case "JUMP IF EVENT":
-                    seq = SequencerOpcodeType.JUMP_IF_EVENT ;
+                    seq = SequencerOpcodeType.SEQ_JUMP_IF_EVENT ;
                     break;
                 case "JUMP TO":
-                    seq = SequencerOpcodeType.JUMP_TO ;
+                    seq = SequencerOpcodeType.SEQ_JUMP_TO ;
                     break;
                 case "LOAD MASK":
-                    seq = SequencerOpcodeType.LOAD_MASK ;
+                    seq = SequencerOpcodeType.SEQ_LOAD_MASK ;
                     break;
                 case "RETURN":
-                    seq = SequencerOpcodeType.RETURN ;
+                    seq = SequencerOpcodeType.SEQ_RETURN ;
                     break;
             }
             return seq ;
