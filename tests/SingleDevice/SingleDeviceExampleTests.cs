@@ -23,8 +23,10 @@ namespace SingleDeviceExample.Tests
         public Window(string devices = "AWG4000:12345678")
         {
             Environment.SetEnvironmentVariable("ATAWGSRS_DEVICES", devices);
-            // the window reads its data file beside the program that runs it (here the test host)
-            System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CarrierDDS.txt"), System.IO.Path.Combine(Application.StartupPath, "CarrierDDS.txt"), true);
+            // the window reads its data file beside the program that runs it (here the test host), and keeps it open
+            string data = System.IO.Path.Combine(Application.StartupPath, "CarrierDDS.txt");
+            if (!System.IO.File.Exists(data))
+                System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CarrierDDS.txt"), data);
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             closer.Tick += (s, e) =>
             {
