@@ -2990,7 +2990,6 @@ namespace ArbStudiolTest
                     }
                     // Each checked event box adds one TriggerSource to the list sent to
                     // SetTriggerOut.
-                    outputs.Clear();
                     if (cbTriggerOutCH1Start.Checked)
                         outputs.Add(TriggerSource.Start);
                     if (cbTriggerOutCH1Stop.Checked)

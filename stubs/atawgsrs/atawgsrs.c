@@ -275,7 +275,7 @@ static int fpga_write(awg_t *d, uint16_t idx, const uint8_t *p, size_t n)
         if (reg == 3 && n) {               /* clear: restart the memory buffers */
             if (p[0] & 1) r[4].len = 0;    /* waveform / carrier samples */
             if (p[0] & 2) r[5].len = 0;    /* generation list / modulating samples */
-            if (p[0] & 4) r[6].len = r[7].len = 0; /* ARB modulation, DDS profile */
+            if (p[0] & 4) r[(buf_last(&r[10]) & 0x0C) == 0x08 ? 7 : 6].len = 0; /* DDS profile, else modulation */
             if (p[0] & 8) r[13].len = 0;   /* math */
         }
     }

@@ -199,9 +199,10 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
         public void PairLinkDigitalPortDacAndLedReachTheDevice()
         {
             Device device = Initialized();
-            Ok(device.PairLeft.SetLinkDirection(PairChannelDirection.LinkRight, PairChannelMathOperation.WithConstant, 2, PairChannelMathOperation.WithConstant, 0, PairChannelAddSubsOperation.OperationAdd));
+            Ok(device.PairLeft.SetLinkDirection(PairChannelDirection.LinkRight, PairChannelMathOperation.WithConstant, 2, PairChannelMathOperation.WithConstant, 0.5, PairChannelAddSubsOperation.OperationAdd));
             Ok(device.RUN(new byte[] { 1, 2 }));
-            Assert.Equal((int)(2 * (Math.Pow(2, 15) - 1) / 12), BitConverter.ToUInt16(Read(device, 0xDD0, 5), 3));
+            byte[] math = Read(device, 0xDD0, 5);
+            Assert.Equal(new ushort[] { 5461, 2730 }, new[] { BitConverter.ToUInt16(math, 3), BitConverter.ToUInt16(math, 1) });   // gain 2, plus 0.5 (kept doubled): 2 and 1 of 12 V full scale
             Ok(device.STOP());
             Ok(device.PairLeft.EnableTriggerOutOnDigitalPort());
             Assert.Equal(0x40, Read(device, 0xBD0, 1)[0] & 0x40);

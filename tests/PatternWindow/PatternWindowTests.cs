@@ -380,6 +380,7 @@ namespace PatternWindow.Tests
                     Assert.False(App.C<Button>(f, "buttonForceStart").Enabled);
                     App.Press(f, "checkStart");
                     Assert.Equal(0x41, app.Reg(0xFB0, 1)[0]);
+                    Assert.Equal(0x02, app.Reg(HWRegisters.FPGA3_LINK_CONNECTION_REGISTER, 1)[0]);   // the pair's serial link reaches its second FPGA
                     Assert.True(App.C<Button>(f, "buttonForceStart").Enabled);
                     App.Press(f, "buttonForceStop");
                     Assert.Equal(0x81, app.Reg(0xFB0, 1)[0]);

@@ -211,6 +211,8 @@ namespace SingleDeviceExample.Tests
                 foreach (int fpga in new[] { 1, 2 })
                     Assert.NotEqual(new byte[64], w.Reg(Window.Fpga(4, fpga), 64));
                 Assert.NotEqual(new byte[8], w.Reg(Window.Fpga(5, 1), 8));
+                // the PSK base frequency, 1 MHz of 250 MHz in 36 bits, is kept when the amplitude profile is loaded after it
+                Assert.Equal(274877906ul, BitConverter.ToUInt64(w.Reg(Window.Fpga(6, 2), 8), 0) & 0xFFFFFFFFFF);
             }
         }
 
