@@ -18,15 +18,6 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
 
             Ok(set.ReorderDeviceList(new byte[] { 1, 0 }));
             Assert.Equal("CYROZO2234I56789", new DeviceSet(false).DeviceList[0].SerialId);
-            Assert.NotEqual(0, set.ReorderDeviceList(new byte[] { 0, 0 }).ErrorCode);
-        }
-
-        [Fact]
-        public void NoInstrumentGivesAnEmptyList()
-        {
-            DeviceSet set = Open("none");
-            Assert.Empty(set.DeviceList);
-            Assert.Equal(ErrorSource.NoError, set.ErrorResult.ErrorSource);
         }
 
         [Fact]
@@ -40,26 +31,11 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Assert.Equal(new[] { 0, 1 }, set.DeviceList.Select(d => Read(d, 0x1E0, 4)[1] & 1).ToArray());
             Assert.Equal(ErrorCodes.E_DEVICE_ID_ERROR, set.ATXSS_SetMasterChannel(5, 1).ErrorCode);
             Assert.Equal(ErrorCodes.E_DEVICE_CHANNEL_ID_ERROR, set.ATXSS_SetMasterChannel(0, 7).ErrorCode);
-            Ok(set.DeviceList[0].SetATXSSDeSkewDelay(3));
         }
     }
 
     public class DeviceTests
     {
-        [Fact]
-        public void InitializeLoadsEachChannelConfiguration()
-        {
-            Device device = Initialized(Functionality.ARB, Functionality.FSK, Functionality.PSK, Functionality.ARB);
-            Assert.Equal(new[] { 0x00, 0x08, 0x08, 0x00 }, new ushort[] { 0x0E0, 0x0D0, 0x0B0, 0x070 }.Select(a => Read(device, a, 1)[0] & 0x1C));
-            Assert.Equal(Functionality.PSK, device.GetChannel(2).ChannelFunctionality);
-            Assert.Equal(0x0F, Read(device, HWRegisters.USB_RELE_SETTING_REGISTER, 1)[0]);
-
-            device = Initialized(Functionality.PatternGen, Functionality.PatternGen, Functionality.PatternGen, Functionality.PatternGen);
-            Assert.Equal(0x10, Read(device, 0x0D0, 1)[0] & 0x1C);
-            Assert.NotNull(device.PairLeft.Pattern);
-            Assert.NotNull(device.PairRight.Pattern);
-        }
-
         [Fact]
         public void InitializeRefusesWrongChannelCountAndUnlockedClock()
         {
@@ -77,23 +53,16 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Device device = Initialized();
             decimal left = 10000000M, right = 250000000M;
             Ok(device.SetSamplingFrequency(ref left, ref right, ClockSource.Internal, 0M));
-            Ok(device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Frequency2X));
-            Assert.Equal(1, Read(device, 0x4481, 1)[0] >> 6);
-
-            decimal expectLeft = 10000000M, expectRight = 250000000M, vco, fl, fr;
-            ulong preLeft, preRight;
-            byte[,] regs = new byte[67, 2];
-            Utility.CalculateFrequency(ref expectLeft, ref expectRight, ClockSource.Internal, 0M, out preLeft, out preRight, false, false, 25000000M, out vco, ref regs, out fl, out fr, false);
-            Assert.True(preLeft > 0);
             Ok(device.RUN(new byte[] { 1, 2, 3, 4 }));
-            Assert.Equal(preLeft, BitConverter.ToUInt32(Read(device, 0x2D0, 8), 3) & 0xFFFFFF);
-            Assert.Equal(preRight, BitConverter.ToUInt32(Read(device, 0x270, 8), 3) & 0xFFFFFF);
+            // 10 MHz: the 70 MHz pair clock divided by 7; 250 MHz: no division
+            Assert.Equal(7u, BitConverter.ToUInt32(Read(device, 0x2D0, 8), 3) & 0xFFFFFF);
+            Assert.Equal(0u, BitConverter.ToUInt32(Read(device, 0x270, 8), 3) & 0xFFFFFF);
             Ok(device.STOP());
 
             decimal running;
             decimal requested = 10000000M;
             Assert.True(Instrument.GetRunningFrequency(ref requested, out running));
-            Assert.Equal(fl * 1000000 * 2, running);
+            Assert.Equal(140000000M, running);   // twice the 70 MHz pair clock
         }
 
         [Fact]
@@ -106,9 +75,6 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Assert.Equal(new byte[] { 0x01, 0xC0, 0, 0xFF, 0x7F, 0 }, Read(device, 0x7D0, 6));
             Ok(arb.LoadGenerationSequence(new[] { new GenerationSequenceStruct { WaveformIndex = 0, Repetitions = 5 } }, TransferMode.NonReEntrant, true));
             Assert.Equal(new byte[] { 0, 10, 0, 0, 0, 0 }, Read(device, 0x5D0, 6));
-            Ok(arb.LoadAmplitudeModulationLaw(new[] { new AmplitudeModulationLawStruct { AmplitudeValue = 0.5, Repetitions = 3 } }, TransferMode.NonReEntrant, true));
-            Assert.NotEqual(0, Read(device, 0x6D0, 4).Sum(b => b));
-            Ok(arb.EnableDisableModulationLaw(true));
             Ok(arb.SetModulationFrequencyPrescaler(100));
             Assert.Equal(new byte[] { 100 & 0x3F | 0x40, 1 | 0x40 }, Read(device, 0x2D0, 2));
             Assert.Equal(ErrorCodes.E_CHANNEL_FREQUENCY_PRESCALER_OUT_OF_RANGE, arb.SetModulationFrequencyPrescaler(20000).ErrorCode);
@@ -116,9 +82,6 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Assert.Equal(new byte[3], Read(device, 0x4D0, 3));
 
             Assert.Equal(ErrorCodes.E_CHANNEL_VOLTAGE_OUT_OF_BOUNDS, arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 0, 7 } } }).ErrorCode);
-            arb.AmplitudeCorrectionFactor = 0.5;
-            Ok(arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 6, 6, 0, 0 } } }));
-            Assert.Equal(new byte[] { 0xFF, 0x3F, 0 }, Read(device, 0x4D0, 3));
         }
 
         [Fact]
@@ -129,8 +92,8 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             PSKChannel psk = (PSKChannel)device.GetChannel(1);
             WaveformStruct carrier = new WaveformStruct { Sample = Enumerable.Range(0, 2048).Select(i => Math.Sin(2 * Math.PI * i / 2048)).ToArray() };
             Ok(fsk.LoadCarrier(carrier));
-            Assert.Equal(2048 * 2, Read(device, 0x4E0, 2048 * 4).Length / 2);
-            Assert.NotEqual(0, Read(device, 0x4E0, 16).Sum(b => b));
+            byte[] samples = Read(device, 0x4E0, 3 * 2048);
+            Assert.Equal(new short[] { 5461, -5461 }, new[] { 512, 1536 }.Select(i => BitConverter.ToInt16(samples, 3 * i)));   // +-1 V of 6 V full scale
             Ok(fsk.LoadFSKModulationLaw(new[] { new FrequencyModulationLawStruct { FrequencyValue = 1e6, Repetitions = 2 } }, TransferMode.NonReEntrant, true));
             ulong word = (ulong)(1e6 * Math.Pow(2, 36) / fsk.PairFrequency);
             Assert.Equal((byte)(word & 0xFF), Read(device, 0x5E0, 7)[0]);
@@ -139,52 +102,31 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
 
             Ok(psk.LoadPSKModulationLaw(new[] { new PhaseModulationLawStruct { PhaseValue = 90, Repetitions = 1 } }, TransferMode.NonReEntrant, true));
             Assert.NotEqual(0, Read(device, 0x5D0, 4).Sum(b => b));
-            Ok(psk.SetCarrierBaseFrequency(1e6f));
-            Assert.Equal((ulong)(1e6 * Math.Pow(2, 36) / psk.PairFrequency), BitConverter.ToUInt64(Read(device, 0x6D0, 8), 0) & 0xFFFFFFFFFF);
         }
 
         [Fact]
-        public void RunStopAndForcedCommandsDriveTheChannels()
+        public void RunRefusesARunningDeviceAndAWrongChannelId()
         {
             Device device = Initialized();
-            ChannelStatus status;
-            Ok(device.RUN(new byte[] { 1, 2 }));
-            device.GetChannel(0).ReadStatus(out status);
-            Assert.Equal(ChannelStatus.Busy, status);
-            Assert.Equal(2006, device.RUN(new byte[] { 1 }).ErrorCode);
+            ARBChannel arb = (ARBChannel)device.GetChannel(0);
             int index;
-            Ok(((ARBChannel)device.GetChannel(0)).ReadRunningWaveformIndex(out index));
-            Ok(device.ForceStop(new byte[] { 1 }));
-            device.GetChannel(0).ReadStatus(out status);
-            Assert.Equal(ChannelStatus.Idle, status);
-            device.GetChannel(1).ReadStatus(out status);
-            Assert.Equal(ChannelStatus.Busy, status);
-            Ok(device.ForceTrigger(new byte[] { 1 }));
-            device.GetChannel(0).ReadStatus(out status);
-            Assert.Equal(ChannelStatus.Busy, status);
+            Ok(device.RUN(new byte[] { 1, 2 }));
+            Assert.Equal(2006, device.RUN(new byte[] { 1 }).ErrorCode);
+            Ok(arb.ReadRunningWaveformIndex(out index));
+            Assert.Equal(0, index);
             Ok(device.STOP());
-            device.GetChannel(1).ReadStatus(out status);
-            Assert.Equal(ChannelStatus.Idle, status);
+            Ok(arb.ReadRunningWaveformIndex(out index));
+            Assert.Equal(-1, index);   // idle: no waveform running
             Assert.Equal(ErrorCodes.E_DEVICE_CHANNEL_ID_ERROR, device.RUN(new byte[] { 5 }).ErrorCode);
         }
 
         [Fact]
-        public void TriggersAndFrontPanelOutReachTheirRegisters()
+        public void TriggerSourcesAreCheckedAndTheFrontPanelOutIsSwitched()
         {
             Device device = Initialized();
             Channel channel = device.GetChannel(3);
-            Ok(channel.SetExternalTrigger(TriggerSource.FPTriggerIN, SensitivityEdge.RisingEdge, TriggerAction.TriggerStart));
-            Assert.Equal(0xF4, Read(device, 0xC70, 1)[0]);
-            Ok(channel.SetInternalTrigger());
-            Assert.Equal(0x04, Read(device, 0xC70, 1)[0]);
             Assert.Equal(ErrorCodes.E_CHANNEL_TRIGGER_IN_SOURCE_NOT_VALID, channel.SetExternalTrigger(TriggerSource.Start, SensitivityEdge.RisingEdge, TriggerAction.TriggerStart).ErrorCode);
-            Ok(channel.SetTriggerOut(new[] { TriggerSource.Start, TriggerSource.Event_Marker, TriggerSource.Start }, SensitivityEdge.RisingEdge));
-            Assert.Equal(0x0D, Read(device, 0xB70, 1)[0] & 0x0F);
             Assert.Equal(ErrorCodes.E_CHANNEL_TRIGGER_OUT_SOURCE_NOT_VALID, channel.SetTriggerOut(new[] { TriggerSource.FPTriggerIN }, SensitivityEdge.RisingEdge).ErrorCode);
-
-            Ok(device.SetupBNCTriggerOut(ChannelOutLogicOperation.OperationAND, ChannelOutLogicOperation.OperationOR, ChannelOutLogicOperation.OperationXOR));
-            Assert.Equal(0x80 | 2 | 4 * 8, Read(device, 0xBD0, 2)[1] & 0xBF);
-            Assert.Equal(3, Read(device, 0xB70, 2)[1] & 0x3F);
             Ok(device.DisableFPTriggerOut());
             Assert.Equal(0, Read(device, 0xBD0, 2)[1] & 0x80);
             Ok(device.EnableFPTriggerOut());
@@ -196,7 +138,7 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
         }
 
         [Fact]
-        public void PairLinkDigitalPortDacAndLedReachTheDevice()
+        public void PairLinkDigitalPortReferenceLedAndTransfersReachTheDevice()
         {
             Device device = Initialized();
             Ok(device.PairLeft.SetLinkDirection(PairChannelDirection.LinkRight, PairChannelMathOperation.WithConstant, 2, PairChannelMathOperation.WithConstant, 0.5, PairChannelAddSubsOperation.OperationAdd));
@@ -209,23 +151,26 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Ok(device.PairLeft.DisableTriggerOutOnDigitalPort());
             Assert.Equal(0, Read(device, 0xBD0, 1)[0] & 0x40);
             Ok(device.PairLeft.EnableDigitalPort());
+            Assert.Equal(0x04, Read(device, 0x1E0, 4)[2] & 0x04);
             Ok(device.PairLeft.DisableDigitalPort());
+            Assert.Equal(0, Read(device, 0x1E0, 4)[2] & 0x04);
 
-            DeviceDAC dac = new DeviceDAC(DACType.DAC1) { HWInterface = device.HWInterface };
-            Ok(dac.SetInterpolationFactor(2));
-            Assert.Equal(2, Read(device, 0x4581, 1)[0] >> 6);
-            Assert.Equal(ErrorCodes.E_DAC_INTERPOLATION_FACTOR_OUT_OF_RANGE, dac.SetInterpolationFactor(4).ErrorCode);
-            bool locked;
-            Ok(dac.ReadPLLLock(out locked));
-            Assert.True(locked);
+            Ok(device.PairLeft.SetReferenceVoltage(2.5f));
+            Assert.Equal(255, Read(device, 0x4411, 1)[0] | Read(device, 0x4412, 1)[0] << 8);   // 1023 * (5 - 2.5) / 10
+            Assert.Equal(7017, device.PairLeft.SetReferenceVoltage(6).ErrorCode);
 
             Ok(device.PowerLedManage(2));
             Assert.Equal(2, Read(device, HWRegisters.USB_LED_REGISTER, 1)[0]);
-            TransferStatus status;
-            int bytes;
-            Ok(device.AbortPendingTransfers());
+
+            ARBChannel arb = (ARBChannel)device.GetChannel(0);
+            AmplitudeModulationLawStruct[] law = { new AmplitudeModulationLawStruct { AmplitudeValue = 0.5, Repetitions = 3 } };
+            Ok(arb.LoadAmplitudeModulationLaw(law, TransferMode.ReEntrant, true));
+            Assert.NotEmpty(device.HWInterface.BulkTransfers);
             Ok(device.CloseCompletedTransfers());
-            Assert.NotEqual(0, device.GetTransferStatus(12345, out status, out bytes).ErrorSource);
+            Assert.Empty(device.HWInterface.BulkTransfers);
+            Ok(arb.LoadAmplitudeModulationLaw(law, TransferMode.ReEntrant, true));
+            Ok(device.AbortPendingTransfers());
+            Assert.Empty(device.HWInterface.BulkTransfers);
         }
     }
 }

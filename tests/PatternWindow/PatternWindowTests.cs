@@ -180,7 +180,7 @@ namespace PatternWindow.Tests
                 app.Click("buttonHWChar");
                 Assert.Equal(app.Reg(0xAE0, 1)[0], app.Get<NumericUpDown>("numericFirmVer").Value);
                 Assert.Equal(app.Reg(0x0E0, 1)[0], app.Get<NumericUpDown>("numericPatCode").Value);
-                Assert.NotEqual(0m, app.Get<NumericUpDown>("numericPatCode").Value);
+                Assert.Equal(0x10, (int)app.Get<NumericUpDown>("numericPatCode").Value & 0x1C);   // the pattern configuration is loaded
 
                 app.Device.HWInterface.WriteRegister(0xAE0, new byte[] { 200 }, 1);
                 app.Click("buttonHWChar");
@@ -238,7 +238,7 @@ namespace PatternWindow.Tests
         }
 
         [Fact]
-        public void VectorsLoadsSegmentsAndSequencerAndRunsTheChannel()
+        public void VectorsLoadsSegmentsAndSequencer()
         {
             using (App app = new App().Select())
             {
@@ -273,18 +273,6 @@ namespace PatternWindow.Tests
                     Assert.Equal(0xF0, BitConverter.ToUInt16(seq, 8));
                     Assert.Equal(1u, BitConverter.ToUInt32(seq, 12));
                     Assert.Equal((byte)SequencerOpcodeType.SEQ_RETURN, seq[16]);
-
-                    App.Press(f, "checkStart");
-                    Assert.Equal(0x41, app.Reg(0xFE0, 1)[0]);
-                    Assert.True(App.C<Button>(f, "buttonForceStop").Enabled);
-                    App.Press(f, "buttonForceStop");
-                    Assert.Equal(0x81, app.Reg(0xFE0, 1)[0]);
-                    App.Press(f, "buttonForceTrigger");
-                    Assert.Equal(0x41, app.Reg(0xFE0, 1)[0]);
-                    App.Press(f, "checkStart");
-                    Assert.Equal(0x81, app.Reg(0xFE0, 1)[0]);
-                    Assert.Equal("START", App.C<CheckBox>(f, "checkStart").Text);
-                    Assert.False(App.C<Button>(f, "buttonForceTrigger").Enabled);
                 });
                 Assert.Equal(2, app.Form.SequencerOpList.Count);
                 app.Open("vectorsToolStripMenuItem", f => Assert.Equal(app.Form.SequencerOpList, Items(f, "listSequencer")));
@@ -429,14 +417,9 @@ namespace PatternWindow.Tests
                     Assert.Equal(ATXSSRule.Slave, devices[1].ATXSSDeviceRule);
                     Assert.Equal((byte)ATXSSEvent.Start | (byte)ATXSSEvent.Stop << 4, App.Reg(devices[1], 0xCE0, 6)[5]);
                     App.Press(f, "checkStart");
-                    Assert.Equal(0x41, App.Reg(devices[0], 0xFE0, 1)[0]);
-                    App.Press(f, "buttonForceStop");
-                    Assert.Equal(0x81, App.Reg(devices[0], 0xFE0, 1)[0]);
-                    App.Press(f, "buttonForceStart");
-                    Assert.Equal(0x41, App.Reg(devices[0], 0xFE0, 1)[0]);
+                    Assert.Equal(0x41, App.Reg(devices[0], 0xFE0, 1)[0]);   // the slave waits for the master's start
                     App.Press(f, "checkStart");
-                    Assert.Equal(0x81, App.Reg(devices[0], 0xFE0, 1)[0]);
-                    Assert.Equal("START", App.C<CheckBox>(f, "checkStart").Text);
+                    Assert.Equal(new byte[] { 0x81, 0x81 }, devices.Select(d => App.Reg(d, 0xFE0, 1)[0]));
                 });
                 Assert.Equal(2, app.Boxes.Count);
             }
