@@ -8,9 +8,11 @@
  *                      SERIAL 8 decimal digits; unset = AWG4000:10000001,
  *                      empty or no valid entry (e.g. "none") = no instrument;
  *                      malformed entries ignored; max 8.
- *   ATAWGSRS_PLL   = unlocked   Si5356 register 0xDA reads 0x10 (default 0x00)
+ *   ATAWGSRS_PLL   = unlocked   Si5356 register 0xDA reads 0x10 (default 0x00);
+ *                    N (digits) the PLL reads locked N times, then loses lock
  *   ATAWGSRS_CABLE = 0          no shared ATXSS bus byte (default 1 = shared)
- *   ATAWGSRS_PODS  = AB|A|B|""  digital pods attached (default AB)
+ *   ATAWGSRS_PODS  = AB|A|B|""  digital pods attached (default AB); a letter
+ *                    followed by 2 is a pod of the second type (e.g. A2B)
  * They are read on the first call and on every LV_OPEN_DEVICE; the instruments
  * are rebuilt only when the text of the variables has changed.
  *
@@ -64,7 +66,8 @@ static pthread_mutex_t mtx = PTHREAD_MUTEX_INITIALIZER;
 static char *cfg_text;                 /* env text the instruments were built from */
 static awg_t *devs[MAXDEV];
 static int ndev;
-static uint8_t pll_status, cable = 1, pods, atxss;
+static uint8_t pll_status, cable = 1, pods, pods2, atxss;
+static long pll_reads;                 /* locked reads left; -1 = no limit */
 static xfer_t *xf;                     /* live transfers */
 static int nxf, capxf, next_id = 1;
 
@@ -218,10 +221,13 @@ static void load_config(void)
 
     v = getenv("ATAWGSRS_PLL");
     pll_status = v && !strcasecmp(v, "unlocked") ? 0x10 : 0x00;
+    pll_reads = v && isdigit((unsigned char)*v) ? atol(v) : -1;
     v = getenv("ATAWGSRS_CABLE");
     cable = !(v && !strcmp(v, "0"));
     if (!(v = getenv("ATAWGSRS_PODS"))) v = "AB";
     pods = (strpbrk(v, "Aa") ? 1 : 0) | (strpbrk(v, "Bb") ? 2 : 0);
+    for (pods2 = 0; *v; v++)
+        if (v[1] == '2') pods2 |= strchr("Aa", *v) ? 1 : strchr("Bb", *v) ? 2 : 0;
 
     if (!(s = getenv("ATAWGSRS_DEVICES"))) s = "AWG4000:10000001";
     for (; s && *s && ndev < MAXDEV; s = e ? e + 1 : NULL) {
@@ -339,10 +345,13 @@ static void usb_read(awg_t *d, uint16_t idx, uint8_t *out, size_t n)
     } else if (idx == 0x4871) {        /* 0xDA: read-only PLL status */
         for (i = 0; i < n; i++) {
             uint8_t r = (uint8_t)(d->si_ptr + i);
+            if (r == 0xDA && !pll_reads) pll_status = 0x10;       /* lock lost */
+            if (r == 0xDA && pll_reads > 0) pll_reads--;
             out[i] = r == 0xDA ? pll_status : d->si[r];
         }
     } else if (idx == 0x4864 || idx == 0x4874) {
         if (pods & (idx == 0x4864 ? 1 : 2)) memcpy(out, pod_uid, n < 8 ? n : 8);
+        if (pods2 & (idx == 0x4864 ? 1 : 2)) out[0] = 0x41;   /* second pod type */
     } else if (idx == 0x4D00 && cable) {
         out[0] = atxss;
     } else if ((idx & 0xFE80) == 0x4480) {     /* DAC read mirrors the write */

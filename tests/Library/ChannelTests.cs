@@ -28,7 +28,7 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
         public void BusyChannelRefusesLoadUntilStopped()
         {
             Device device = Initialized();
-            WaveformStruct[] waveform = { new WaveformStruct { Sample = new double[] { 0, 1, 2, 3 } } };
+            WaveformStruct[] waveform = { new WaveformStruct { Sample = new double[] { 0, 1, 2, 3, 4, 5 } } };
             Ok(device.RUN(new byte[] { 1 }));
             ATError error = ((ARBChannel)device.GetChannel(0)).LoadWaveforms(waveform);
             Assert.Equal(ErrorCodes.E_CHANNEL_STATUS_BUSY, error.ErrorCode);

@@ -26,6 +26,7 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             DeviceSet set = Open("AWG4000:12345678,AWG4000:23456789");
             foreach (Device device in set.DeviceList)
                 Ok(device.Initialize(new[] { Functionality.ARB, Functionality.ARB, Functionality.ARB, Functionality.ARB }));
+            Assert.Equal(25000000M, set.DeviceList[1].MasterOscFreq);   // the slave keeps the master's oscillator through Initialize
             Ok(set.ATXSS_SetMasterChannel(1, 1));
             Assert.Equal(new[] { ATXSSRule.Slave, ATXSSRule.Master }, set.DeviceList.Select(d => d.ATXSSDeviceRule).ToArray());
             Assert.Equal(new[] { 0, 1 }, set.DeviceList.Select(d => Read(d, 0x1E0, 4)[1] & 1).ToArray());
@@ -37,6 +38,26 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
     public class DeviceTests
     {
         [Fact]
+        public void DacReadsBackItsTimingErrorFlagsAndBandSelect()
+        {
+            Device device = Initialized();
+            DeviceDAC dac = new DeviceDAC(DACType.DAC0) { HWInterface = device.HWInterface };
+            bool data, sync;
+            byte band;
+            Ok(dac.SyncTimingErrorIRQ(true));
+            Ok(dac.DataTimingErrorIRQ(false));
+            Ok(dac.ReadSyncTimingErrorIRQ(out sync));
+            Ok(dac.ReadDataTimingErrorIRQ(out data));
+            Assert.Equal(new[] { true, false }, new[] { sync, data });   // sync in bit 6, data in bit 7
+            Ok(dac.DataTimingErrorIRQ(true));
+            Ok(dac.ReadDataTimingErrorIRQ(out data));
+            Assert.True(data);
+            Ok(dac.SetPLLBandSelect(45));
+            Ok(dac.ReadPLLBandSelect(out band));
+            Assert.Equal(45, band);
+        }
+
+        [Fact]
         public void InitializeRefusesWrongChannelCountAndUnlockedClock()
         {
             Device small = Open("AWG2000:23456789").DeviceList[0];
@@ -45,6 +66,9 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
 
             Device unlocked = Open("AWG4000:12345678", "unlocked").DeviceList[0];
             Assert.Equal(ErrorCodes.E_CHANNEL_PLL_STATUS_NOT_LOCKED, unlocked.Initialize(new[] { Functionality.ARB, Functionality.ARB, Functionality.ARB, Functionality.ARB }).ErrorCode);
+
+            Device lost = Open("AWG4000:12345678", "1").DeviceList[0];   // locks at the first programming, not after the update
+            Assert.Equal(ErrorCodes.E_CHANNEL_PLL_STATUS_NOT_LOCKED, lost.Initialize(new[] { Functionality.ARB, Functionality.ARB, Functionality.ARB, Functionality.ARB }).ErrorCode);
         }
 
         [Fact]
@@ -53,6 +77,8 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Device device = Initialized();
             decimal left = 10000000M, right = 250000000M;
             Ok(device.SetSamplingFrequency(ref left, ref right, ClockSource.Internal, 0M));
+            decimal slowLeft = 1000000M, slowRight = 1000000M;   // a 4 MHz reference is below the PLL's 5 MHz input: refused, the settings in use stay
+            Assert.Equal(ErrorCodes.E_DRIVER_CLOCK_ERROR, device.SetSamplingFrequency(ref slowLeft, ref slowRight, ClockSource.External, 4000000M).ErrorCode);
             Ok(device.RUN(new byte[] { 1, 2, 3, 4 }));
             // 10 MHz: the 70 MHz pair clock divided by 7; 250 MHz: no division
             Assert.Equal(7u, BitConverter.ToUInt32(Read(device, 0x2D0, 8), 3) & 0xFFFFFF);
@@ -70,7 +96,7 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
         {
             Device device = Initialized();
             ARBChannel arb = (ARBChannel)device.GetChannel(1);
-            Ok(arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 0, 3, -3, 6 } } }));
+            Ok(arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 0, 3, 0, 0, -3, 6 } } }));
             Assert.Equal(new byte[] { 0, 0, 0, 0xFF, 0x3F, 0 }, Read(device, 0x4D0, 6));
             Assert.Equal(new byte[] { 0x01, 0xC0, 0, 0xFF, 0x7F, 0 }, Read(device, 0x7D0, 6));
             Ok(arb.LoadGenerationSequence(new[] { new GenerationSequenceStruct { WaveformIndex = 0, Repetitions = 5 } }, TransferMode.NonReEntrant, true));
@@ -81,7 +107,9 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Ok(arb.ClearBuffer(ARBBufferType.WaveformsSamples));
             Assert.Equal(new byte[3], Read(device, 0x4D0, 3));
 
-            Assert.Equal(ErrorCodes.E_CHANNEL_VOLTAGE_OUT_OF_BOUNDS, arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 0, 7 } } }).ErrorCode);
+            Assert.Equal(ErrorCodes.E_CHANNEL_VOLTAGE_OUT_OF_BOUNDS, arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[] { 0, 7, 0, 0, 0, 0 } } }).ErrorCode);
+            Assert.Equal(ErrorCodes.E_CHANNEL_WAVEFORM_DEFINITION_NULL, arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[4] } }).ErrorCode);   // fewer than 6 points
+            Assert.Equal(ErrorCodes.E_CHANNEL_WAVEFORM_DEFINITION_NULL, arb.LoadWaveforms(new[] { new WaveformStruct { Sample = new double[7] } }).ErrorCode);   // odd count
         }
 
         [Fact]
@@ -94,11 +122,19 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Ok(fsk.LoadCarrier(carrier));
             byte[] samples = Read(device, 0x4E0, 3 * 2048);
             Assert.Equal(new short[] { 5461, -5461 }, new[] { 512, 1536 }.Select(i => BitConverter.ToInt16(samples, 3 * i)));   // +-1 V of 6 V full scale
+            Assert.Equal(ErrorCodes.GEN_CHAN_INVALID_NUMBER_OF_SAMPLES, fsk.LoadCarrier(new WaveformStruct { Sample = new double[2047] }).ErrorCode);
             Ok(fsk.LoadFSKModulationLaw(new[] { new FrequencyModulationLawStruct { FrequencyValue = 1e6, Repetitions = 2 } }, TransferMode.NonReEntrant, true));
             ulong word = (ulong)(1e6 * Math.Pow(2, 36) / fsk.PairFrequency);
             Assert.Equal((byte)(word & 0xFF), Read(device, 0x5E0, 7)[0]);
             Ok(fsk.SetAmplitudeProfile(new AmplitudeProfileStruct { AmplitudeInf = 1, AmplitudeSup = 1, Samples = Enumerable.Repeat(1.0, 256).ToArray() }));
             Assert.NotEqual(0, Read(device, 0x7E0, 8).Sum(b => b));
+            fsk.EnableFlatnessCompensation = false;
+            Assert.Equal(ErrorCodes.GEN_CHAN_INVALID_AMPLITUDE, fsk.SetAmplitudeProfile(new AmplitudeProfileStruct { Samples = Enumerable.Repeat(7.0, 256).ToArray() }).ErrorCode);
+
+            Ok(fsk.SetTriggerMode(TriggerMode.Continuous));
+            Ok(device.RUN(new byte[] { 1 }));   // a running continuous channel takes a new list, but not one past the list memory (511)
+            Assert.Equal(ErrorCodes.E_CHANNEL_WAVEFORM_OUT_OF_MEMORY, fsk.LoadFSKModulationLaw(new FrequencyModulationLawStruct[512], TransferMode.NonReEntrant, false).ErrorCode);
+            Ok(device.STOP());
 
             Ok(psk.LoadPSKModulationLaw(new[] { new PhaseModulationLawStruct { PhaseValue = 90, Repetitions = 1 } }, TransferMode.NonReEntrant, true));
             Assert.NotEqual(0, Read(device, 0x5D0, 4).Sum(b => b));
@@ -118,6 +154,10 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
             Ok(arb.ReadRunningWaveformIndex(out index));
             Assert.Equal(-1, index);   // idle: no waveform running
             Assert.Equal(ErrorCodes.E_DEVICE_CHANNEL_ID_ERROR, device.RUN(new byte[] { 5 }).ErrorCode);
+
+            Device small = Open("AWG2000:23456789").DeviceList[0];
+            Ok(small.Initialize(new[] { Functionality.ARB, Functionality.ARB }));
+            Assert.Equal(ErrorCodes.E_DEVICE_CHANNEL_ID_ERROR, small.RUN(new byte[] { 3 }).ErrorCode);
         }
 
         [Fact]
@@ -140,18 +180,23 @@ namespace MelleVex.Instruments.AWG4000.Control.Tests
         [Fact]
         public void PairLinkDigitalPortReferenceLedAndTransfersReachTheDevice()
         {
-            Device device = Initialized();
+            Environment.SetEnvironmentVariable("ATAWGSRS_PODS", "A2B");   // pod A of the second type, valid on four channels
+            Device device;
+            try { device = Initialized(); }
+            finally { Environment.SetEnvironmentVariable("ATAWGSRS_PODS", null); }
             Ok(device.PairLeft.SetLinkDirection(PairChannelDirection.LinkRight, PairChannelMathOperation.WithConstant, 2, PairChannelMathOperation.WithConstant, 0.5, PairChannelAddSubsOperation.OperationAdd));
             Ok(device.RUN(new byte[] { 1, 2 }));
             byte[] math = Read(device, 0xDD0, 5);
-            Assert.Equal(new ushort[] { 5461, 2730 }, new[] { BitConverter.ToUInt16(math, 3), BitConverter.ToUInt16(math, 1) });   // gain 2, plus 0.5 (kept doubled): 2 and 1 of 12 V full scale
+            Assert.Equal(new ushort[] { 5461, 1365 }, new[] { BitConverter.ToUInt16(math, 3), BitConverter.ToUInt16(math, 1) });   // gain 2, plus 0.5: 2 and 0.5 of 12 V full scale
             Ok(device.STOP());
             Ok(device.PairLeft.EnableTriggerOutOnDigitalPort());
             Assert.Equal(0x40, Read(device, 0xBD0, 1)[0] & 0x40);
             Ok(device.PairLeft.DisableTriggerOutOnDigitalPort());
             Assert.Equal(0, Read(device, 0xBD0, 1)[0] & 0x40);
             Ok(device.PairLeft.EnableDigitalPort());
+            Ok(device.RUN(new byte[] { 1 }));
             Assert.Equal(0x04, Read(device, 0x1E0, 4)[2] & 0x04);
+            Ok(device.STOP());
             Ok(device.PairLeft.DisableDigitalPort());
             Assert.Equal(0, Read(device, 0x1E0, 4)[2] & 0x04);
 
