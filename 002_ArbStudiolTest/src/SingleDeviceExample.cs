@@ -2233,11 +2233,11 @@ namespace ArbStudiolTest
             // changes then.
             if (lstDevices.SelectedItem != null)
             {
-                // Splits the entry by position: the first character becomes the id and everything
-                // after the first two characters becomes the serial. Entry "1-S9" gives id "1" and
-                // serial "S9".
-                textBoxDeviceId.Text = lstDevices.SelectedItem.ToString().Substring(0, 1);
-                textBoxDeviceSerial.Text = lstDevices.SelectedItem.ToString().Substring(2);
+                // Splits the entry at its first '-': the id before it, the serial after it. Entry
+                // "12-S9" gives id "12" and serial "S9".
+                string entry = lstDevices.SelectedItem.ToString();
+                textBoxDeviceId.Text = entry.Substring(0, entry.IndexOf('-'));
+                textBoxDeviceSerial.Text = entry.Substring(entry.IndexOf('-') + 1);
                 // Initialize is enabled even if the serial lookup below fails, since
                 // btnSetDevice_Click resolves the device again by index.
                 btnInitDevice.Enabled = true;
@@ -2296,6 +2296,7 @@ namespace ArbStudiolTest
                     sineStepper[idx] = 0;
                 idx++;
             }
+            sr.Close();
             // Waveform 0 is the ramp and waveform 1 the file data; both carry empty marker arrays.
             WaveformStruct[] wfStruct = new WaveformStruct[2];
             wfStruct[0].Sample = sineWave;
@@ -2361,6 +2362,7 @@ namespace ArbStudiolTest
                     sineStepper[idx] = 0;
                 idx++;
             }
+            sr.Close();
             
             WaveformStruct wfStruct = new WaveformStruct();
             wfStruct.Sample = sineStepper;
@@ -2424,6 +2426,7 @@ namespace ArbStudiolTest
                     sineStepper[idx] = 0;
                 idx++;
             }
+            sr.Close();
             WaveformStruct wfStruct = new WaveformStruct();
             wfStruct.Sample = sineStepper;
             wfStruct.Marker = new double[0];
@@ -2967,7 +2970,10 @@ namespace ArbStudiolTest
                     // Disabled switches the channel to its internal trigger; otherwise an external
                     // trigger is built from the source, action and edge radios.
                     if (rbTriggerINCH1Disabled.Checked)
+                    {
                         result = objCh.SetInternalTrigger();
+                        UpdateErrorMessage(result);
+                    }
                     else
                     {
                         // None of the source, action or edge radios is checked at start, so

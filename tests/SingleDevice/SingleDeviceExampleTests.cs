@@ -23,7 +23,7 @@ namespace SingleDeviceExample.Tests
         public Window(string devices = "AWG4000:12345678")
         {
             Environment.SetEnvironmentVariable("ATAWGSRS_DEVICES", devices);
-            // the window reads its data file beside the program that runs it (here the test host), and keeps it open
+            // the window reads its data file beside the program that runs it (here the test host)
             string data = System.IO.Path.Combine(Application.StartupPath, "CarrierDDS.txt");
             if (!System.IO.File.Exists(data))
                 System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CarrierDDS.txt"), data);
