@@ -37,7 +37,7 @@ namespace ArbStudiolTest
         private ListBox lstDevices;
         /// <summary>
         /// Read-only; holds the first character of the selected list entry, which
-        /// btnSetDevice_Click parses with int.Parse as an index into DeviceList.
+        /// btnInitDevice_Click parses with int.Parse as an index into DeviceList.
         /// </summary>
         private TextBox textBoxDeviceId;
         private Button btnInitDevice;
@@ -53,7 +53,7 @@ namespace ArbStudiolTest
         private CheckBox checkBoxChan1;
         private Label label1;
         /// <summary>
-        /// The Enabled state of the channel panels matters beyond display: btnSetDevice_Click sizes
+        /// The Enabled state of the channel panels matters beyond display: btnInitDevice_Click sizes
         /// the Functionality array from panelCH3 and panelCH4 and skips their radios when disabled.
         /// </summary>
         private Panel panelCH1;
@@ -107,7 +107,7 @@ namespace ArbStudiolTest
         private Label label19;
         /// <summary>
         /// Free text parsed as decimal by buttonSetPairsPar_Click, and only for the AWG4000NDAS
-        /// model; Form1_Load fills in "250000000".
+        /// model; SingleDeviceExample_Load fills in "250000000".
         /// </summary>
         private TextBox textBoxPairRightFreq;
         private Label label18;
@@ -247,7 +247,7 @@ namespace ArbStudiolTest
         /// and sets the start state the rest of the flow relies on. The Initialize, Upload, Run,
         /// Stop and Force buttons start disabled and are enabled in that order by the handlers.
         /// Every channel starts on Arbitrary, both interpolations on 1X (changed to 4X in
-        /// Form1_Load), Trigger IN and amplitude modulation on Disabled. Layout is suspended at the
+        /// SingleDeviceExample_Load), Trigger IN and amplitude modulation on Disabled. Layout is suspended at the
         /// start and resumed at the end so the positions are applied in one pass.
         /// </summary>
         private void InitializeComponent()
@@ -717,7 +717,7 @@ namespace ArbStudiolTest
             btnInitDevice.TabIndex = 4;
             btnInitDevice.Text = "Initialize Device";
             btnInitDevice.UseVisualStyleBackColor = true;
-            btnInitDevice.Click += new EventHandler(btnSetDevice_Click);
+            btnInitDevice.Click += new EventHandler(btnInitDevice_Click);
             // 
             // textBoxDeviceId
             // 
@@ -1570,7 +1570,7 @@ namespace ArbStudiolTest
             buttonSetAdvPar.TabIndex = 88;
             buttonSetAdvPar.Text = "Set Trigger Channel";
             buttonSetAdvPar.UseVisualStyleBackColor = true;
-            buttonSetAdvPar.Click += new EventHandler(buttonSetAdvParCH1_Click);
+            buttonSetAdvPar.Click += new EventHandler(buttonSetAdvPar_Click);
             // 
             // checkBoxAdvParCH1
             // 
@@ -1843,7 +1843,7 @@ namespace ArbStudiolTest
             Controls.Add(tabControl1);
             Name = "SingleDeviceExample";
             Text = "Single Device Example";
-            Load += new EventHandler(Form1_Load);
+            Load += new EventHandler(SingleDeviceExample_Load);
             tabControl1.ResumeLayout(false);
             tabPageInit.ResumeLayout(false);
             tabPageInit.PerformLayout();
@@ -1952,7 +1952,7 @@ namespace ArbStudiolTest
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnSetDevice_Click(object sender, EventArgs e)
+        private void btnInitDevice_Click(object sender, EventArgs e)
         {
             // Collects one Functionality per channel from the mode radios and initializes the
             // device with them.
@@ -2202,7 +2202,7 @@ namespace ArbStudiolTest
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Form1_Load(object sender, EventArgs e)
+        private void SingleDeviceExample_Load(object sender, EventArgs e)
         {
             // Both pair frequencies start as the text "250000000", which buttonSetPairsPar_Click
             // later parses as decimal.
@@ -2239,7 +2239,7 @@ namespace ArbStudiolTest
                 textBoxDeviceId.Text = entry.Substring(0, entry.IndexOf('-'));
                 textBoxDeviceSerial.Text = entry.Substring(entry.IndexOf('-') + 1);
                 // Initialize is enabled even if the serial lookup below fails, since
-                // btnSetDevice_Click resolves the device again by index.
+                // btnInitDevice_Click resolves the device again by index.
                 btnInitDevice.Enabled = true;
                 device = listDevices.GetDeviceFromSerialId(textBoxDeviceSerial.Text);
                 if (device != null)
@@ -2274,12 +2274,12 @@ namespace ArbStudiolTest
             ARBChannel objCh = null;
             ATError result;
             // Ten-point ramp from i/10: 0.0, 0.1, up to 0.9.
-            double[] sineWave = new double[10];
+            double[] rampWave = new double[10];
             // Fixed 2048-sample buffer; entries the file doesn't reach stay 0.
             double[] sineStepper = new double[2048];
-            for (int i = 0; i < sineWave.Length; i++)
+            for (int i = 0; i < rampWave.Length; i++)
             {
-                sineWave[i] = i / 10d;
+                rampWave[i] = i / 10d;
             }
             int idx = 0;
             // Reads CarrierDDS.txt from the program folder, one number per line. A line that
@@ -2299,7 +2299,7 @@ namespace ArbStudiolTest
             sr.Close();
             // Waveform 0 is the ramp and waveform 1 the file data; both carry empty marker arrays.
             WaveformStruct[] wfStruct = new WaveformStruct[2];
-            wfStruct[0].Sample = sineWave;
+            wfStruct[0].Sample = rampWave;
             wfStruct[0].Marker = new double[0];
             wfStruct[1].Sample = sineStepper;
             wfStruct[1].Marker = new double[0];
@@ -2925,7 +2925,7 @@ namespace ArbStudiolTest
         /// Applies the single shared set of Trigger IN and Trigger OUT controls to each checked and
         /// enabled channel, then sets the BNC trigger output once for the device.
         /// </summary>
-        private void buttonSetAdvParCH1_Click(object sender, EventArgs e)
+        private void buttonSetAdvPar_Click(object sender, EventArgs e)
         {
             ATError result;
             TriggerSource source;
