@@ -2012,7 +2012,7 @@ namespace ArbStudiolTest
             UpdateErrorMessage(device.ErrorResult);
             // ErrorSource 0 means success here as in every handler; only then is Upload enabled,
             // which in turn gates Run and Stop.
-            if (result.ErrorSource == 0)
+            if (result.ErrorSource == ATErrorSource.None)
             {
                 MessageBox.Show("AWG Initialized", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 btnUploadWave.Enabled = true;
@@ -2317,7 +2317,7 @@ namespace ArbStudiolTest
             // Failure to load the waveforms ends the method before a sequence refers to them.
             result = objCh.LoadWaveforms(wfStruct);
             UpdateErrorMessage(result);
-            if (result.ErrorSource != 0)
+            if (result.ErrorSource != ATErrorSource.None)
                 return false;
 
             // WaveformIndex refers to positions in the wfStruct array just loaded: the ramp plays
@@ -2331,7 +2331,7 @@ namespace ArbStudiolTest
             // ErrorSource returns false.
             result = objCh.LoadGenerationSequence(genSeqStruct, TransferMode.NonReEntrant, true);
             UpdateErrorMessage(result);
-            if (result.ErrorSource != 0)
+            if (result.ErrorSource != ATErrorSource.None)
                 return false;
             return true;
         }
