@@ -106,7 +106,7 @@ namespace ArbStudiolTest
         private GroupBox groupBox3;
         private Label label19;
         /// <summary>
-        /// Free text parsed as decimal by buttonSetPairsPar_Click, and only for the AWG4000NDAS
+        /// Free text parsed as decimal by buttonSetPairsPar_Click, and only for the AWG4000
         /// model; SingleDeviceExample_Load fills in "250000000".
         /// </summary>
         private TextBox textBoxPairRightFreq;
@@ -115,7 +115,7 @@ namespace ArbStudiolTest
         private Label label21;
         private Label label20;
         /// <summary>
-        /// Disabled with the other right-pair controls for AWG4000DAS; the right interpolation
+        /// Disabled with the other right-pair controls for AWG2000; the right interpolation
         /// radios inside it are then not read.
         /// </summary>
         private Panel panelRightInterpolation;
@@ -214,8 +214,8 @@ namespace ArbStudiolTest
         private GroupBox groupBoxAmplitudeModulation;
         private Label label3;
         /// <summary>
-        /// Items "Single" and "Continuous"; index 0 selects ModulationTriggerMode.ExternalTrigger
-        /// and any other index ContinuousRun.
+        /// Items "Single" and "Continuous"; index 0 selects ModulationTriggerMode.Single
+        /// and any other index Continuous.
         /// </summary>
         private ComboBox cbASKRunMode;
         /// <summary>
@@ -1959,15 +1959,15 @@ namespace ArbStudiolTest
             ATError result;
             Functionality[] func;
             // Four slots only when both channel 3/4 panels are enabled, which
-            // EnableDisableParameters does for every model except AWG4000DAS; otherwise two slots,
+            // EnableDisableParameters does for every model except AWG2000; otherwise two slots,
             // and the channel 3/4 blocks below are skipped by their own Enabled checks.
             if (panelCH3.Enabled && panelCH4.Enabled)
                 func = new Functionality[4];
             else
                 func = new Functionality[2];
             // The radios in each panel form one group and one starts checked, so exactly one
-            // branch sets the slot; Arbitrary maps to Functionality.Arbitrary, FSK to DDSFSK, PSK
-            // to DDSPSK.
+            // branch sets the slot; Arbitrary maps to Functionality.ARB, FSK to FSK, PSK
+            // to PSK.
             if (radioButtonCH1Arb.Checked)
                 func[0] = Functionality.ARB;
             else if (radioButtonCH1FSK.Checked)
@@ -2170,7 +2170,7 @@ namespace ArbStudiolTest
                 channels.Add(1);
             if (checkBoxChan2.Checked)
                 channels.Add(2);
-            // Channels 3 and 4 are added only for AWG4000NDAS. With Channel 1 and Channel 3
+            // Channels 3 and 4 are added only for AWG4000. With Channel 1 and Channel 3
             // checked on that model the list is {1, 3}; on any other model it is {1}.
             if (device.AWGModelType == InstrumentType.AWG4000)
             {
@@ -2212,14 +2212,14 @@ namespace ArbStudiolTest
             // first.
             radioButtonPairLeftInt4X.Checked = true;
             radioButtonPairRightInt4X.Checked = true;
-            // Index 0 is "50 Ohm" and maps to Impedance_50ohm; selecting an index here means one
+            // Index 0 is "50 Ohm" and maps to Ohm50; selecting an index here means one
             // impedance branch always runs in the set-parameter handlers.
             comboBoxImpedanceCH1.SelectedIndex = 0;
             comboBoxImpedanceCH2.SelectedIndex = 0;
             comboBoxImpedanceCH3.SelectedIndex = 0;
             comboBoxImpedanceCH4.SelectedIndex = 0;
             // Index 0 is "Single", which the modulation handler maps to
-            // ModulationTriggerMode.ExternalTrigger.
+            // ModulationTriggerMode.Single.
             cbASKRunMode.SelectedIndex = 0;
         }
         /// <summary>
@@ -2244,7 +2244,7 @@ namespace ArbStudiolTest
                 device = listDevices.GetDeviceFromSerialId(textBoxDeviceSerial.Text);
                 if (device != null)
                 {
-                    // AWG4000DAS turns off all channel 3/4 and right-pair controls; every other
+                    // AWG2000 turns off all channel 3/4 and right-pair controls; every other
                     // model turns them on, which also changes the Functionality array size at
                     // initialization.
                     if (device.AWGModelType == InstrumentType.AWG2000)
@@ -2304,7 +2304,7 @@ namespace ArbStudiolTest
             wfStruct[1].Sample = sineStepper;
             wfStruct[1].Marker = new double[0];
             // The cast holds because the caller dispatches here only when the channel reports
-            // Functionality.Arbitrary.
+            // Functionality.ARB.
             objCh = (ARBChannel)device.GetChannel(channelId);
             
             
@@ -2327,7 +2327,7 @@ namespace ArbStudiolTest
             genSeqStruct[0].Repetitions = 1;
             genSeqStruct[1].WaveformIndex = 1;
             genSeqStruct[1].Repetitions = 1;
-            // The sequence is sent with TransferMode.Single and the flag true; a nonzero
+            // The sequence is sent with TransferMode.NonReEntrant and the flag true; a nonzero
             // ErrorSource returns false.
             result = objCh.LoadGenerationSequence(genSeqStruct, TransferMode.NonReEntrant, true);
             UpdateErrorMessage(result);
@@ -2367,7 +2367,7 @@ namespace ArbStudiolTest
             WaveformStruct wfStruct = new WaveformStruct();
             wfStruct.Sample = sineStepper;
             wfStruct.Marker = new double[0];
-            // The cast holds because the caller dispatches here only for Functionality.DDSFSK.
+            // The cast holds because the caller dispatches here only for Functionality.FSK.
             objCh = (FSKChannel) device.GetChannel(channelId);
             if (objCh == null)
             {
@@ -2430,7 +2430,7 @@ namespace ArbStudiolTest
             WaveformStruct wfStruct = new WaveformStruct();
             wfStruct.Sample = sineStepper;
             wfStruct.Marker = new double[0];
-            // The cast holds because the caller dispatches here only for Functionality.DDSPSK.
+            // The cast holds because the caller dispatches here only for Functionality.PSK.
             objCh = (PSKChannel)device.GetChannel(channelId);
             if (objCh == null)
             {
@@ -2473,7 +2473,7 @@ namespace ArbStudiolTest
         private void EnableDisableParameters(bool enable)
         {
             // Turns every channel 3/4 and right-pair control on or off together; called with false
-            // only for AWG4000DAS. Later handlers read these Enabled states to decide array sizes
+            // only for AWG2000. Later handlers read these Enabled states to decide array sizes
             // and which channels to touch.
             panelCH3.Enabled = enable;
             panelCH4.Enabled = enable;
@@ -2646,7 +2646,7 @@ namespace ArbStudiolTest
         {
             ATError result = null;
             // Right stays 0 on the two-channel model, since its text is parsed only for
-            // AWG4000NDAS.
+            // AWG4000.
             decimal left=0;
             decimal right=0;
             if (device == null)
@@ -2669,7 +2669,7 @@ namespace ArbStudiolTest
             else if (radioButtonPairLeftInt4X.Checked)
                 result = device.PairLeft.SetFrequencyInterpolation(FrequencyInterpolation.Frequency4X);
             UpdateErrorMessage(result);
-            // The right pair is configured only on AWG4000NDAS; invalid right text returns after
+            // The right pair is configured only on AWG4000; invalid right text returns after
             // the left interpolation has already been sent.
             if (device.AWGModelType == InstrumentType.AWG4000)
             {
@@ -2757,7 +2757,7 @@ namespace ArbStudiolTest
         private void buttonSetComParCH3_Click(object sender, EventArgs e)
         {
             // Same steps for zero-based channel 2, reachable only while its button is enabled (not
-            // on AWG4000DAS).
+            // on AWG2000).
             ATError result = null;
             Channel objCh;
             ARBChannel objArb;
@@ -2866,7 +2866,7 @@ namespace ArbStudiolTest
         private void btnForceTrigger_Click(object sender, EventArgs e)
         {
             // Builds the same one-based channel list as btnStart_Click, with channels 3 and 4 only
-            // on AWG4000NDAS.
+            // on AWG4000.
             List<byte> channels = new List<byte>();
             ATError atResult;
             if (device == null)
@@ -3013,7 +3013,7 @@ namespace ArbStudiolTest
                 }
             }   
             
-                // Runs once after the loop, whatever channels were checked, with Operation_1And3
+                // Runs once after the loop, whatever channels were checked, with OperationAND
                 // for all three arguments.
                 result = device.SetupBNCTriggerOut(ChannelOutLogicOperation.OperationAND, ChannelOutLogicOperation.OperationAND, ChannelOutLogicOperation.OperationAND);
                 UpdateErrorMessage(result);
@@ -3133,15 +3133,15 @@ namespace ArbStudiolTest
                             alStruct[1].Repetitions = 125;
                             alStruct[2].AmplitudeValue = 0.75;
                             alStruct[2].Repetitions = 125;
-                            // The law is loaded with TransferMode.Single and the flag false, then
+                            // The law is loaded with TransferMode.NonReEntrant and the flag false, then
                             // enabled on the channel.
                             result=objArb.LoadAmplitudeModulationLaw(alStruct, TransferMode.NonReEntrant, false);
                              UpdateErrorMessage(result);
                             
                             result = objArb.EnableDisableModulationLaw(true);
                             UpdateErrorMessage(result);
-                            // Run-mode index 0 ("Single") selects ExternalTrigger; "Continuous"
-                            // selects ContinuousRun.
+                            // Run-mode index 0 ("Single") selects Single; "Continuous"
+                            // selects Continuous.
                             if (cbASKRunMode.SelectedIndex == 0)
                                 result = objArb.SetModulationTriggerMode(ModulationTriggerMode.Single);
                             else
